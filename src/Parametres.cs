@@ -146,11 +146,12 @@ namespace MyPocketCalc
             applicationPath =
                 Path.GetDirectoryName(
                     Assembly.GetExecutingAssembly().GetName().CodeBase);
-            // CodeBase is a URI, so the directory comes back prefixed with "file:\"; the six
-            // characters are cut so the path can be joined with file names.
-            if (applicationPath.StartsWith(@"file:\"))
+            // CodeBase is a URI, so the directory comes back prefixed with "file:\" (Windows) or
+            // "file:/" (Mono); "file:" and a backslash are cut so the path can be joined with file
+            // names, and a Unix path keeps its leading "/".
+            if (applicationPath.StartsWith("file:"))
             {
-                applicationPath = applicationPath.Remove(0, 6);
+                applicationPath = applicationPath.Remove(0, 5).TrimStart('\\');
             }
             // Only the config file name is made absolute here; nomFichierStack stays relative.
             // Calling init twice would prefix the path a second time.
