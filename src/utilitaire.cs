@@ -22,6 +22,7 @@ namespace MyPocketCalc {
 		[DllImport("CoreDll.DLL", SetLastError=true)]
 		private extern static int CreateProcess(string imageName, string cmdLine, IntPtr lpProcessAttributes,IntPtr lpThreadAttributes,int boolInheritHandles,int dwCreationFlags,IntPtr lpEnvironment,IntPtr lpszCurrentDir,byte[] si,ProcessInfo pi);
 
+		[StructLayout(LayoutKind.Sequential)]
 		public class ProcessInfo {
 			public int hProcess;
 			public int hThread;
