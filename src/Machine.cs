@@ -267,6 +267,7 @@ namespace MyPocketCalc{
 					mul f = new mul();
 					f.setArg(0,new Nbr(-1));
 					f.setArg(1,op);
+					f.endOfInit();
 					pile.Push(f);
 				}
 			}

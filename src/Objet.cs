@@ -120,6 +120,12 @@ namespace MyPocketCalc
 						// An unknown name yields a new Variable holding NaN rather than failing.
 						if (Machine.variables.ContainsKey(myHashtable["n"])) return Machine.getVariable((string)myHashtable["n"]);
 						return new Variable(new Nbr(Double.NaN), (string)myHashtable["n"]);
+
+					// cas des Operations sans argument (rand)
+					default :
+						Operation opSansArgument = (Operation) MyActivator.CreateInstance(System.Type.GetType("MyPocketCalc." + typeOp, true), new object[0]);
+						opSansArgument.endOfInit();
+						return opSansArgument;
 				}
 			}
 			// cas des Operations
@@ -150,8 +156,7 @@ namespace MyPocketCalc
 					}
 				}
 			}
-			// Reached for an empty element with any other tag, or when the reader ends before the
-			// closing tag.
+			// Reached when the reader ends before the closing tag.
 			return new Nbr(System.Double.NaN);
 		}
 		// récupère l'image soit en redessinant soit en puisant dans les membres de la classe

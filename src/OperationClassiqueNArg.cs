@@ -39,7 +39,7 @@ namespace MyPocketCalc
             //On récupère la taille de la fonction
             SizeF opSize = MeasureGraphics.MeasureString(nomFonction, Parametres.stackFont);
             // One separator is placed between each pair of arguments, so n arguments need n-1
-            // separators.
+            // separators, and none without arguments.
             SizeF sepArg = MeasureGraphics.MeasureString(Parametres.separateurArguments, Parametres.stackFont);
             Bitmap[] img = new Bitmap[nombreArguments];
             int i;
@@ -49,10 +49,10 @@ namespace MyPocketCalc
             //On adapte la taille de la figure en fonction de la taille max des arguments
             height = (int)opSize.Height;
             // The 8 pixels hold the two drawn parentheses and the margins around them.
-            width = (int)(8+opSize.Width + sepArg.Width*(nombreArguments-1));
-            // This uses the first argument as the starting baseline, so it needs at least one
-            // argument; with zero arguments, as in rand, getArg(0) is still called.
-            hauteurLigneBase = getArg(0).hauteurLigneBase;
+            width = (int)(8+opSize.Width + sepArg.Width*Math.Max(nombreArguments-1, 0));
+            // The baseline starts at the middle of the name, so a function without arguments, as
+            // rand, draws its name inside the image.
+            hauteurLigneBase = (int)opSize.Height / 2;
             for (i = 0; i < nombreArguments; i++)
             {
                 height = Math.Max(height, img[i].Height);
