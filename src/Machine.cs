@@ -341,7 +341,7 @@ namespace MyPocketCalc{
 		//renvoit le contenu d'une variable = la collage sur la pile
 		public static bool getContenuVariable(string _nomVariable)
 		{
-			return pushVariable(_nomVariable) & getContenuVariable();
+			return pushVariable(_nomVariable) && getContenuVariable();
 		}
 		// renvoit le contenu de la variable du debut de la pile
 		public static bool getContenuVariable()
