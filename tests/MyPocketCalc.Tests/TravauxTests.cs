@@ -38,7 +38,7 @@ namespace MyPocketCalc.Tests
 				Touches("<<", "<<", "3"), Vaut(-12500),
 				Touches("OK"), f => Assert.False(LaPile.isNbEnCoursDeSaisie), Vaut(-12500),
 				Touches("OK"), f => Assert.Equal(2, LaPile.Count),
-				Touches("<<"), f => Assert.Equal(1, LaPile.Count));
+				Touches("<<"), f => Assert.Single(LaPile));
 		}
 
 		[Fact]
@@ -72,7 +72,7 @@ namespace MyPocketCalc.Tests
 				}
 				Touches("3", "y^x")(f);
 				Assert.Equal(Math.Pow(v, 3), Sommet.getResultat(), 12);
-				Assert.Equal(1, LaPile.Count);
+				Assert.Single(LaPile);
 			});
 		}
 
@@ -120,7 +120,7 @@ namespace MyPocketCalc.Tests
 				Menu("Stack", "Angle", "Degree"), Vaut(1),
 				Menu("Stack", "Angle", "Radian"), Vaut(Math.Sin(90)),
 				// Clear... asks first; the clear itself is the same call without the question.
-				f => { Machine.effacerPile(false); Assert.Equal(0, LaPile.Count); });
+				f => { Machine.effacerPile(false); Assert.Empty(LaPile); });
 		}
 
 		[Fact]
