@@ -34,6 +34,7 @@ namespace MyPocketCalc.Tests
 			Parametres.numberFormat = "STD";
 			Parametres.decimalPlaces = 6;
 			Parametres.stackFontSize = 10;
+			Parametres.stackPCHeight = 54;
 			Parametres.stackBackColor = Color.White;
 			Lancer(etapes);
 		}

@@ -58,15 +58,13 @@ namespace MyPocketCalc.Tests
 		{
 			Nouvelle(Touches("1", "OK", "2", "+"), Menu("Vars", "Store to", "x"), Touches("<<"),
 				Menu("Vars", "x"), Touches("1", "+"), Menu("Vars", "Store to", "y"), Menu("Func", "Misc", "rand"));
-			double r = 0;
 			Machine.variables.Clear();
 			Lancer(f =>
 			{
 				Assert.IsType<add>(((Variable)Machine.getVariable("x")).getContenu());
 				Assert.Equal(4.0, Machine.getVariable("y").getResultat());
 				Assert.IsType<rand>(Sommet);
-				r = Sommet.getResultat();
-				Assert.InRange(r, 0, 0.999999999);
+				Assert.InRange(Sommet.getResultat(), 0, 0.999999999);
 				Assert.IsType<Variable>(LaPile.ToArray()[1]);
 			});
 		}
@@ -85,8 +83,6 @@ namespace MyPocketCalc.Tests
 				Assert.True(Parametres.degreeAngleMode);
 				Assert.Equal("0.000000E+000", Parametres.formatNombreStdSciEngFix);
 			});
-			Parametres.stackFontSize = 10;
-			Parametres.AssignColors();
 		}
 
 		[Fact]

@@ -86,7 +86,6 @@ namespace MyPocketCalc.Tests
 		[Fact]
 		public void MenuFunc()
 		{
-			double r = 0;
 			Nouvelle(Touches("6", "OK", "3"), Menu("Func", "BitWise", "xor"), Vaut(5),
 				Menu("Func", "Misc", "!"), Vaut(120),
 				Touches("7", "+/-"), Menu("Func", "Misc", "|x|"), Vaut(7),
@@ -98,8 +97,7 @@ namespace MyPocketCalc.Tests
 				Menu("Func", "Misc", "rand"),
 				f =>
 				{
-					r = Sommet.getResultat();
-					Assert.InRange(r, 0, 0.999999999);
+					Assert.InRange(Sommet.getResultat(), 0, 0.999999999);
 					// rand is drawn as its name and an empty pair of parentheses.
 					SizeF nom = Operation.MeasureGraphics.MeasureString("rand", Parametres.stackFont);
 					Assert.True(Sommet.getImage(true, false).Width >= nom.Width + 6);
@@ -206,8 +204,6 @@ namespace MyPocketCalc.Tests
 			Assert.Equal(40, Parametres.stackPCHeight);
 			Assert.Equal(Color.Blue.ToArgb(), Parametres.stackBackColor.ToArgb());
 			Assert.Equal(Color.Green.ToArgb(), Parametres.okKeyBackColor.ToArgb());
-			Parametres.stackPCHeight = 54;
-			Parametres.okKeyBackColor = Color.Salmon;
 			File.Delete(Path.Combine(Dossier, "Bleu.skn"));
 		}
 
