@@ -165,6 +165,7 @@ namespace MyPocketCalc
 			//
 			// comboSkinList
 			//
+			this.comboSkinList.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.comboSkinList.Location = new Point(8, 136);
 			this.comboSkinList.Size = new Size(216, 21);
 			//

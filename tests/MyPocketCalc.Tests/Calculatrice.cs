@@ -131,6 +131,14 @@ namespace MyPocketCalc.Tests
 			typeof(Control).GetMethod(methode, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
 		}
 
+		/// <summary>Sends a key message as the message loop does: the control's own handling runs unless pre-processing used it.</summary>
+		public static void Envoyer(Control c, int message, Keys touche)
+		{
+			Message m = Message.Create(c.Handle, message, (IntPtr)touche, IntPtr.Zero);
+			if (c.PreProcessControlMessage(ref m) != PreProcessControlState.MessageProcessed)
+				typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { m });
+		}
+
 		public static string Enregistre()
 		{
 			return File.ReadAllText(FichierPile);

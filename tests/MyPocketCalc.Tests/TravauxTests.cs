@@ -196,6 +196,8 @@ namespace MyPocketCalc.Tests
 				Champ<NumericUpDown>(o, "numWinHeight").Value = 40;
 				ComboBox skins = Champ<ComboBox>(o, "comboSkinList");
 				skins.SelectedItem = "Bleu.skn";
+				// A drop-down list, as on the device: a typed letter leaves the choice the Closing applies.
+				Envoyer(skins, 0x102, (Keys)'x');
 				o.Close();
 			});
 			Assert.Equal("FIX", Parametres.numberFormat);
