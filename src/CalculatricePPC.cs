@@ -144,6 +144,7 @@ namespace MyPocketCalc
 			bouton.Click += _e;
 			// configuration de l'évènement associé au clavier (vers les touches)
 			bouton.KeyDown += new KeyEventHandler(this.CalculatricePPC_KeyDown);
+			bouton.PreviewKeyDown += new PreviewKeyDownEventHandler(this._bouton_PreviewKeyDown);
 			// re-gain du focus par le formulaire à chaque click
 			bouton.Click += new EventHandler(this._bouton_SetFocusToForm);
 			// There is no default branch; every TOUCHE value sets both colors.
@@ -541,6 +542,16 @@ namespace MyPocketCalc
 		}
 
 		/// <summary>
+		/// Les flèches sont des touches d'entrée du bouton : elles vont à KeyDown
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void _bouton_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+		{
+			e.IsInputKey = e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right;
+		}
+
+		/// <summary>
 		/// Gestionnaire d'évènement chargé de re-focaliser la fenêtre après un click
 		/// </summary>
 		/// <param name="sender"></param>
@@ -765,6 +776,7 @@ namespace MyPocketCalc
 			// Passes the movement since the previous event, then moves the anchor, so each event
 			// applies only the new part of the drag. Example: down at y 50, move to 60 gives a
 			// delta of 10; a next move to 65 gives 5.
+			if(e.Button == MouseButtons.None) return; // a stylus only moves while it touches
 			this.redrawPile(false, this.yDownLCD, e.X - this.xDownLCD, e.Y - this.yDownLCD);
 			this.xDownLCD = e.X;
 			this.yDownLCD = e.Y;

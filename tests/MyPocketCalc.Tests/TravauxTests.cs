@@ -252,12 +252,18 @@ namespace MyPocketCalc.Tests
 				"+", "+", "+", "+", "+", "+", "+", "OK", "OK", "OK", "OK", "OK", "OK", "OK", "OK"), f =>
 			{
 				Bitmap bas = new Bitmap(LaPile.getImage(false));
-				Evenement(f, "OnKeyDown", new KeyEventArgs(Keys.Up));
+				// The arrows go to the clicked key, which keeps the focus.
+				Button ok = Touche(f, "OK");
+				ok.Focus();
+				Envoyer(ok, 0x100, Keys.Up);
 				Assert.False(MemesPixels(bas, LaPile.getImage(false)));
-				Evenement(f, "OnKeyDown", new KeyEventArgs(Keys.Down));
+				Envoyer(ok, 0x100, Keys.Down);
 				Assert.True(MemesPixels(bas, LaPile.getImage(false)));
 
+				// The mouse moves without a button pressed; a stylus does not.
 				PictureBox ecran = f.Controls.OfType<PictureBox>().Single();
+				Evenement(ecran, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 100, 10, 0));
+				Assert.True(MemesPixels(bas, LaPile.getImage(false)));
 				int y = LaPile.hauteur - 5;
 				Evenement(ecran, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, y, 0));
 				Evenement(ecran, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 70, y, 0));
