@@ -586,6 +586,7 @@ namespace MyPocketCalc
 		{
 			FormParametres optionForm = new FormParametres();
 			optionForm.ShowDialog();
+			optionForm.Dispose();
 			// The options dialog is modal, so the full redraw happens only after it closes,
 			// picking up any changed display settings.
 			this.redrawPile(true);
@@ -803,6 +804,7 @@ namespace MyPocketCalc
 		{
 			FormGestionVariables formGestionVar = new FormGestionVariables();
 			formGestionVar.ShowDialog();
+			formGestionVar.Dispose();
 			this.redrawPile(false);
 			this.BringToFront();
 		}

@@ -331,6 +331,7 @@ namespace MyPocketCalc{
 		{
 			if(variables.ContainsKey(_nomVariable))
 			{
+				pile.reinitialiserSaisieNombre();
 				pile.Push(getVariable(_nomVariable));
 				majLastUsedVariables(_nomVariable);
 				return true;

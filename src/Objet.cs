@@ -105,8 +105,10 @@ namespace MyPocketCalc
 
 			if (xReader.IsEmptyElement) {
 				switch (typeOp) {
-					// cas des Nbr
+					// cas des Nbr, y compris ceux écrits sous le nom de leur sous-classe
 					case "Nbr" :
+					case "NombreSaisi" :
+					case "NbrResultat" :
 						// Empty elements must carry their attributes, since the table stays null
 						// when there are none.
 						return new Nbr(System.Xml.XmlConvert.ToDouble((String)myHashtable["v"]));
@@ -190,9 +192,10 @@ namespace MyPocketCalc
 		// La duplication est nécessaire pour ne pas avoir d'interférences entre le contenu des objets et ceux contenus dans la
 		// base de variables, matrices ou vecteurs
 		public Object Clone() {
-			// A memberwise copy is made first, then CloneSpecifique replaces the arguments with
-			// their clones.
+			// A memberwise copy is made first, with an arguments array of its own, then
+			// CloneSpecifique replaces the clone's arguments with their clones.
 			Objet opToClone = (Objet) this.MemberwiseClone();
+			opToClone.arguments = (Objet[]) this.arguments.Clone();
 			opToClone.CloneSpecifique();
 			return opToClone;
 		}

@@ -107,6 +107,7 @@ namespace MyPocketCalc
 		{
 			// The result image is rebuilt on every call when recomputation is forced, so it never
 			// shows a stale value.
+			if (nbrResultat != null && toujoursRecalculer) nbrResultat.Dispose();
 			if (nbrResultat == null || toujoursRecalculer) nbrResultat = new NbrResultat(getResultat());
 			return nbrResultat.getImage(_redessiner, true);
 		}

@@ -59,6 +59,8 @@ namespace MyPocketCalc
                 width += img[i].Width;
                 hauteurLigneBase = Math.Max(hauteurLigneBase, getArg(i).hauteurLigneBase);
             }
+            // Each argument is drawn lower by the baseline offset, and must fit there too.
+            for (i = 0; i < nombreArguments; i++) height = Math.Max(height, hauteurLigneBase - getArg(i).hauteurLigneBase + img[i].Height);
 
             //On dessine l'image
             Bitmap result = new Bitmap(width, height);

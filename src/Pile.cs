@@ -275,6 +275,7 @@ namespace MyPocketCalc
 
 			//suppression des images des objets non affich√©s (d√©passant du haut, noouveaux non affich√©s, etc.)  
 			enumerator.Reset();
+			for(int k=0; k<n && enumerator.MoveNext(); k++) {}
 			
 			// Items drawn last time but not this time lose their cached images to save memory.
 			int j = n+1;

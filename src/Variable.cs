@@ -34,6 +34,8 @@ namespace MyPocketCalc
 		#endregion
 
 		public virtual Operation getContenu() {
+			// A deleted name has no content left; like its value, it reads as NaN.
+			if (!Machine.variables.ContainsKey(nom)) return new Nbr(Double.NaN);
 			return (Operation)Machine.variables[nom];
 		}
 

@@ -11,9 +11,7 @@ namespace MyPocketCalc
         protected override double calculer()
         {
             double value = getArg(0).getResultat();
-            // Written with exponentials; for large |x| both Exp terms overflow to infinity and the
-            // quotient becomes NaN.
-            return ((Math.Exp(value) - Math.Exp(-value)) / (Math.Exp(value) + Math.Exp(-value)));
+            return Math.Tanh(value);
         }
     }
     /// <summary>
@@ -66,8 +64,8 @@ namespace MyPocketCalc
         protected override double calculer()
         {
             double value = getArg(0).getResultat();
-            // For large negative x, x + sqrt(x²+1) cancels toward zero, which loses precision.
-            return (Math.Log(value + Math.Sqrt(value * value + 1.0) ));
+            // asinh is odd: it is computed on |x|, where x + sqrt(x²+1) does not cancel.
+            return (value < 0 ? -1 : 1) * (Math.Log(Math.Abs(value) + Math.Sqrt(value * value + 1.0) ));
         }
     }
     /// <summary>

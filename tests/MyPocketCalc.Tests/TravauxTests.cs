@@ -28,6 +28,9 @@ namespace MyPocketCalc.Tests
 				Assert.Equal(2, LaPile.Count);
 				Assert.Equal(2.0, Sommet.getResultat());
 			});
+			// Numbers saved under their own class names are read back too.
+			File.WriteAllText(FichierPile, "<Data><Stack><NombreSaisi v=\"5\" /><NbrResultat v=\"7\" /></Stack></Data>");
+			Lancer(f => Assert.Equal(new[] { 7.0, 5.0 }, LaPile.ToArray().Select(o => ((Operation)o).getResultat())));
 		}
 
 		[Fact]
@@ -38,7 +41,9 @@ namespace MyPocketCalc.Tests
 				Touches("<<", "<<", "3"), Vaut(-12500),
 				Touches("OK"), f => Assert.False(LaPile.isNbEnCoursDeSaisie), Vaut(-12500),
 				Touches("OK"), f => Assert.Equal(2, LaPile.Count),
-				Touches("<<"), f => Assert.Single(LaPile));
+				Touches("<<"), f => Assert.Single(LaPile),
+				// The copy has arguments of its own.
+				Touches("+/-", "OK"), f => Assert.NotSame(((Operation)LaPile.ToArray()[1]).getArg(1), Sommet.getArg(1)));
 		}
 
 		[Fact]
@@ -103,7 +108,15 @@ namespace MyPocketCalc.Tests
 					Assert.True(Sommet.getImage(true, false).Width >= nom.Width + 6);
 				},
 				Menu("Func", "Misc", "min"), Vaut(0),
-				Menu("Func", "Misc", "ceiling"), Vaut(0));
+				Menu("Func", "Misc", "ceiling"), Vaut(0),
+				Touches("1", "OK", "2", "OK", "3", "/", "/", "2", "OK", "3", "y^x"), Menu("Func", "Misc", "max"), Vaut(8),
+				f =>
+				{
+					// The fraction, aligned on the power's lower baseline, is not cut at the bottom.
+					int hauteur = Sommet.getImage(true, false).Height;
+					Operation fraction = Sommet.getArg(0);
+					Assert.InRange(Sommet.hauteurLigneBase - fraction.hauteurLigneBase + fraction.getImage(false, false).Height, 0, hauteur);
+				});
 		}
 
 		[Fact]
@@ -155,6 +168,7 @@ namespace MyPocketCalc.Tests
 				Assert.True(g.IsDisposed);
 				Assert.Equal(42.0, Machine.getVariable("z").getResultat());
 
+				Touches("7")(f);
 				g = new FormGestionVariables();
 				g.Show();
 				nom = Champ<TextBox>(g, "nomVariable");
@@ -163,6 +177,8 @@ namespace MyPocketCalc.Tests
 				Assert.NotNull(Champ<PictureBox>(g, "picContent").Image);
 				Touche(g, "Push").PerformClick();
 				Assert.IsType<Variable>(Sommet);
+				// The number being typed was committed, so the next key does not drop z.
+				Assert.False(LaPile.isNbEnCoursDeSaisie);
 
 				g = new FormGestionVariables();
 				g.Show();
@@ -177,6 +193,9 @@ namespace MyPocketCalc.Tests
 				Assert.False(Machine.variables.ContainsKey("z"));
 				Assert.Empty(Champ<ListBox>(g, "listNomsVariables").Items);
 				g.Close();
+				// z, deleted, is still on the stack and can be stored under another name.
+				Touches("<<")(f);
+				Assert.True(Machine.storeVariable("w"));
 			});
 		}
 
