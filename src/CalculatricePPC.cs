@@ -841,7 +841,7 @@ namespace MyPocketCalc
 		/// Récupère le libellé e l'objet sender en tenant compte s'il as été cliqué à
 		/// la souris ou au stylet (Control) ou à l'aide du clavier (MenuItem)
 		/// </summary>
-		/// <param name="sender">sender objet ministre</param>
+		/// <param name="sender">objet émetteur</param>
 		/// <returns></returns>
 		public static string getLibelle(object sender)
 		{
@@ -865,7 +865,7 @@ namespace MyPocketCalc
 		/// <summary>
 		/// Changer la base actuelle de la façon dont les nombres sont affichés
 		/// </summary>
-		/// <param name="sender">Objet ministre</param>
+		/// <param name="sender">Objet émetteur</param>
 		/// <param name="e">Arguments en rapport avec l'évènement</param>
 		private void ChangerBase(object sender, EventArgs e)
 		{
@@ -896,7 +896,7 @@ namespace MyPocketCalc
 		/// <summary>
 		/// Changer l'angle actuelle de la façon dont les nombres sont affichés
 		/// </summary>
-		/// <param name="sender">Objet ministre</param>
+		/// <param name="sender">Objet émetteur</param>
 		/// <param name="e">Arguments en rapport avec l'évènement</param>
 		private void ChangerAngle(object sender, EventArgs e)
 		{

@@ -44,26 +44,26 @@ namespace MyPocketCalc
 		protected override Bitmap dessiner(bool _redessiner)
 		{
 			// The numerator is drawn above the fraction line and the denominator below it.
-			Bitmap big     = arguments[0].getImage(_redessiner, false);
-			Bitmap small  = arguments[1].getImage(_redessiner, false);
+			Bitmap numerateur = arguments[0].getImage(_redessiner, false);
+			Bitmap denominateur = arguments[1].getImage(_redessiner, false);
 
 			// The 3 extra pixels are the line and its margins; the 6 extra pixels of width let the
 			// line extend past the wider operand.
-			height = big.Height + small.Height + 3;
-			width = Math.Max(big.Width, small.Width) + 6;
+			height = numerateur.Height + denominateur.Height + 3;
+			width = Math.Max(numerateur.Width, denominateur.Width) + 6;
 
 			// The baseline sits on the fraction line, 1 pixel below the numerator, so surrounding
 			// operators align with it.
-			hauteurLigneBase = 1 + big.Height;
+			hauteurLigneBase = 1 + numerateur.Height;
 
 			Bitmap b = new Bitmap(width, height);
 
 			Graphics bg = initBackImg(b);
 
 			
-			bg.DrawImage(big, (width - big.Width) / 2, 0);
+			bg.DrawImage(numerateur, (width - numerateur.Width) / 2, 0);
 			bg.DrawLine(LinePen, 0, hauteurLigneBase, width, hauteurLigneBase);
-			bg.DrawImage(small, (width - small.Width) / 2, 3 + big.Height);
+			bg.DrawImage(denominateur, (width - denominateur.Width) / 2, 3 + numerateur.Height);
 
 			bg.Dispose();
 			return b;

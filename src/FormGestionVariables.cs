@@ -167,14 +167,14 @@ namespace MyPocketCalc
 			this.Menu = this.menuPrincipal;
 			this.Text = "Variables management";
 			this.Resize += new System.EventHandler(this.ResizeForm);
-			this.Load += new System.EventHandler(this.WinForm1_Load);
+			this.Load += new System.EventHandler(this.FormGestionVariables_Load);
 		}
 		#endregion
 
 		/// <summary>
 		/// Evenement se produisant Ã  l'affichage de la fenÃªtre
 		/// </summary>
-		private void WinForm1_Load(object sender, EventArgs e)
+		private void FormGestionVariables_Load(object sender, EventArgs e)
 		{
 			majListeNomsDeVariables();
 			this.nomVariable.Focus();

@@ -69,16 +69,16 @@ namespace MyPocketCalc
             // The left parenthesis is drawn just after the name and runs the full height.
             Symbols.DrawLeftParenthesis(LinePen, resultg,    (int)(opSize.Width+1),      0, 1, height);
             // Arguments start 3 pixels past the parenthesis.
-            int curWith = (int)(opSize.Width + 4);
+            int curWidth = (int)(opSize.Width + 4);
             //Puis on dessine les parties après les arguments
             for (int j = 0; j < nombreArguments; j++)
             {
-                resultg.DrawImage(img[j], curWith, hauteurLigneBase - getArg(j).hauteurLigneBase);
-                curWith += img[j].Width;
+                resultg.DrawImage(img[j], curWidth, hauteurLigneBase - getArg(j).hauteurLigneBase);
+                curWidth += img[j].Width;
                 if (j < nombreArguments - 1)
                 {
-                    resultg.DrawString(Parametres.separateurArguments, Parametres.stackFont, Parametres.brushOp, curWith, hauteurLigneBase - (int)sepArg.Height / 2);
-                    curWith += (int)sepArg.Width;
+                    resultg.DrawString(Parametres.separateurArguments, Parametres.stackFont, Parametres.brushOp, curWidth, hauteurLigneBase - (int)sepArg.Height / 2);
+                    curWidth += (int)sepArg.Width;
                 }
             }
             // The right parenthesis sits in the last 4 pixels kept free by the width.

@@ -18,17 +18,17 @@ namespace MyPocketCalc
 		}
 
 		protected override Bitmap dessiner(bool _redessiner) {
-			Bitmap imgArgMathod = arguments[0].getImage(_redessiner, false);
+			Bitmap imgArg = arguments[0].getImage(_redessiner, false);
 			// Four extra pixels give a two-pixel margin on each side, for example a 20x10 argument
 			// gives a 24x14 image.
-			int hauteur = imgArgMathod.Height + 4;
-			int longueur = imgArgMathod.Width + 4;
+			int hauteur = imgArg.Height + 4;
+			int longueur = imgArg.Width + 4;
 			// The baseline moves down by the two-pixel top margin so it still lines up with the
 			// argument.
 			hauteurLigneBase = getArg(0).hauteurLigneBase + 2;
 			Bitmap imgResult = new Bitmap(longueur, hauteur);
 			Graphics g = initBackImg(imgResult);
-			g.DrawImage(imgArgMathod, 2, 2);
+			g.DrawImage(imgArg, 2, 2);
 			//traçage des "tirets" à gauche et droite de l'argument
 			g.DrawLine(LinePen, 0, 0, 0, hauteur);
 			// The right bar sits at longueur - 1, the last pixel column inside the bitmap.
