@@ -291,10 +291,9 @@ namespace MyPocketCalc
 		/// <param name="e"></param>
 		private void paintLCD(object sender, PaintEventArgs e)
 		{
-			Graphics g = e.Graphics;
 			// Painting asks for the image with no redraw and zero offsets, so a repaint never
 			// moves the stack.
-			g.DrawImage(Machine.getPile().getImage(false, 0, 0, 0), 0, 0);
+			e.Graphics.DrawImage(Machine.getPile().getImage(false, 0, 0, 0), 0, 0);
 		}
 
 		/// <summary>
@@ -568,10 +567,8 @@ namespace MyPocketCalc
 		/// <param name="e"></param>
 		private void menuFileAbout_Click(object sender, EventArgs e)
 		{
-			Version version;
-			version = Assembly.GetExecutingAssembly().GetName().Version;
 			System.Windows.Forms.MessageBox.Show("MyPocketCalc" +
-				"\n" + "v" + version +
+				"\n" + "v" + Assembly.GetExecutingAssembly().GetName().Version +
 				"\n" + "© Jane Doe 2003-2005" +
 				"\n\n" + "This software is freely distribuable." + "\n\n",
 				"About...");
@@ -614,8 +611,7 @@ namespace MyPocketCalc
 		/// <param name="_deltaYObjetADeplacer">écart vertical de deplacement de l'objet</param>
 		private void redrawPile(bool _redessiner, int _posYObjetADeplacer, int _deltaXObjetADeplacer, int _deltaYObjetADeplacer) 
 		{
-			Bitmap newImage = Machine.getPile().getImage(_redessiner, _posYObjetADeplacer, _deltaXObjetADeplacer, _deltaYObjetADeplacer);
-			ecranLCD.Image = newImage;
+			ecranLCD.Image = Machine.getPile().getImage(_redessiner, _posYObjetADeplacer, _deltaXObjetADeplacer, _deltaYObjetADeplacer);
 		}
 
 		/// <summary>
@@ -635,9 +631,7 @@ namespace MyPocketCalc
 		private void presserChiffre(object sender, EventArgs e)
 		{
 			// The key's label is the text typed, including "E" and the decimal separator key.
-			Control bouton = (Control)sender;
-			String chiffre = bouton.Text;
-			Machine.getPile().presserChiffre(chiffre);
+			Machine.getPile().presserChiffre(((Control)sender).Text);
 			this.redrawPile(false);
 		}
 
@@ -671,7 +665,7 @@ namespace MyPocketCalc
 				if(pile.isNbEnCoursDeSaisie == true)
 					pile.validerNbSaisi();
 				else
-					Machine.getPile().dup();
+					pile.dup();
 				this.redrawPile(false);
 			}
 		}

@@ -318,7 +318,7 @@ namespace MyPocketCalc
 			int h = (int) (this.ClientSize.Height*0.08);
 			int minh = marginTop*2;
 
-			this.tabControl.Size = new Size(Screen.PrimaryScreen.Bounds.Width,(int) (Screen.PrimaryScreen.Bounds.Height-Parametres.hauteurBarreMenu));
+			this.tabControl.Size = new Size(Screen.PrimaryScreen.Bounds.Width,Screen.PrimaryScreen.Bounds.Height-Parametres.hauteurBarreMenu);
 			
 			// page number settings
 			this.labelNbFmt.Bounds = new Rectangle(0,0,cent,h);
@@ -377,7 +377,7 @@ namespace MyPocketCalc
 		private void majPreview()
 		{
 			this.labelNbDec.Text = Parametres.decimalPlaces.ToString();
-			this.apercuNbFmt.Image = (Image)this.nbRes.getImage(true,false);
+			this.apercuNbFmt.Image = this.nbRes.getImage(true,false);
 		}
 
 		#endregion

@@ -103,7 +103,7 @@ namespace MyPocketCalc{
 				// handles friendly-names whose classname is different from the friendly name.
 				// It must NOT be done in effectuerOpSpeciale1Arg().
 				string nomClasse = (string)opFriendlyToClassName[nomFonction];
-				if(nomClasse==null) nomClasse = (string)nomFonction.Clone();
+				if(nomClasse==null) nomClasse = nomFonction;
 
 				try
 				{

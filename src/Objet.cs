@@ -145,8 +145,7 @@ namespace MyPocketCalc
 							// and a missing class throws. Tag names must therefore match what
 							// writeToXML writes, the bare type name.
 							Type opType = System.Type.GetType("MyPocketCalc." + typeOp, true);
-							System.Object[] constructorParams = new object[0];
-							Operation newOperation = (Operation) MyActivator.CreateInstance(opType, constructorParams);
+							Operation newOperation = (Operation) MyActivator.CreateInstance(opType, new object[0]);
 							Object[] arrayObjArgs = tempArgs.ToArray();
 							// Child elements become arguments in document order. Fewer children
 							// than nombreArguments throws, and extra ones are ignored.

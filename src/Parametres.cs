@@ -27,7 +27,7 @@ namespace MyPocketCalc
             CultureInfo.CurrentCulture.NumberFormat;
         // SÈparateur dÈcimal
         public static string separateurDecimal =
-            ((NumberFormatInfo) formatNombre).NumberDecimalSeparator;
+            formatNombre.NumberDecimalSeparator;
         // Nb de variables proposÈes
         public static int nbLRUVars = 10;
         // SÈparateur des arguments des fonctions
