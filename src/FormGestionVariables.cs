@@ -98,7 +98,7 @@ namespace MyPocketCalc
 			this.buttonDelete.Bounds = new Rectangle(xLeft, yDelete, width, height);
 			// The picture sits one pixel below the list. On 240x320 that is y 160, 216 wide and 89
 			// tall, the casts truncating.
-			this.picContent.Bounds = new Rectangle(8, yTopContent + heightContent +1, widthPic, heightPic);
+			this.picContent.Bounds = new Rectangle(xLeftContent, yTopContent + heightContent +1, widthPic, heightPic);
 		}
 
 		#region Code gÃ©nÃ©rÃ© par le concepteur Windows Forms

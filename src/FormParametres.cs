@@ -89,15 +89,15 @@ namespace MyPocketCalc
 		
 			switch(Parametres.numberFormat)
 			{
-				case "FIX":
+				case Nbr.FORMAT_FIXE:
 					this.rbFmtFix.Checked = true;
 					break;
 
-				case "ENG":
+				case Nbr.FORMAT_INGENIEUR:
 					this.rbFmtEng.Checked = true;
 					break;
 
-				case "SCI":
+				case Nbr.FORMAT_SCIENTIFIQUE:
 					this.rbFmtSci.Checked = true;
 					break;
 
@@ -386,10 +386,10 @@ namespace MyPocketCalc
 
 		private void rbFmtChanged(object sender, EventArgs e)
 		{
-			if(this.rbFmtEng.Checked)			Parametres.numberFormat = "ENG";
-			else if(this.rbFmtFix.Checked)		Parametres.numberFormat = "FIX";
-			else if(this.rbFmtSci.Checked)		Parametres.numberFormat = "SCI";
-			else if(this.rbFmtStd.Checked)		Parametres.numberFormat = "STD";
+			if(this.rbFmtEng.Checked)			Parametres.numberFormat = Nbr.FORMAT_INGENIEUR;
+			else if(this.rbFmtFix.Checked)		Parametres.numberFormat = Nbr.FORMAT_FIXE;
+			else if(this.rbFmtSci.Checked)		Parametres.numberFormat = Nbr.FORMAT_SCIENTIFIQUE;
+			else if(this.rbFmtStd.Checked)		Parametres.numberFormat = Nbr.FORMAT_STANDARD;
 
 			Parametres.formatNombreStdSciEngFix = Nbr.getFormat(Parametres.numberFormat,Parametres.decimalPlaces);
 

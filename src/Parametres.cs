@@ -40,7 +40,7 @@ namespace MyPocketCalc
         // Angle en degr√©s ou en radians (pour les fonctions trigo)
         public static bool degreeAngleMode = false;
         // Code du format d'affichage
-        public static string numberFormat = "STD";
+        public static string numberFormat = Nbr.FORMAT_STANDARD;
         //Pr√©cision sur les nb d√©cimaux affich√©s en Fix, Eng, Sci
         public static byte decimalPlaces = 6;
         //Format de nb utilis√© pour l'affichage en fix, Eng, Sci
