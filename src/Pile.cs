@@ -217,7 +217,7 @@ namespace MyPocketCalc
 			IEnumerator enumerator = this.GetEnumerator();
 			
 			int n=0;
-			bool tempo=true;				
+			bool aucunObjetSousStylet=true;				
 			bool petitObjet = false;
 
 			g.Clear(Parametres.stackBackColor);
@@ -252,8 +252,8 @@ namespace MyPocketCalc
 				// and if an bitmap element is longer than the defined limit 
 
 				
-				if(tempo && (_posYObjetADeplacer >= ordonneeObjet)) {
-					tempo=false;
+				if(aucunObjetSousStylet && (_posYObjetADeplacer >= ordonneeObjet)) {
+					aucunObjetSousStylet=false;
 					// Only the first item under the pen, and only when it is too wide, scrolls
 					// sideways; the offset stays between 1 and width minus image minus 10.
 					if(petitObjet && bitmapOp.Width > this.largeur-15) {
