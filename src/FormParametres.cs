@@ -407,6 +407,8 @@ namespace MyPocketCalc
 		private void numFontSize_ValueChanged(object sender, System.EventArgs e)
 		{
 			Parametres.stackFontSize = (int)numFontSize.Value;
+			Parametres.fontVarName.Dispose();
+			Parametres.stackFont.Dispose();
 			Parametres.fontVarName = new Font(Parametres.stackFontName,Parametres.stackFontSize,Parametres.varNameFontStyle);
 			Parametres.stackFont = new Font(Parametres.stackFontName,Parametres.stackFontSize,Parametres.stackFontStyle);
 

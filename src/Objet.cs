@@ -191,10 +191,11 @@ namespace MyPocketCalc
 		// La duplication est nécessaire pour ne pas avoir d'interférences entre le contenu des objets et ceux contenus dans la
 		// base de variables, matrices ou vecteurs
 		public Object Clone() {
-			// A memberwise copy is made first, with an arguments array of its own, then
-			// CloneSpecifique replaces the clone's arguments with their clones.
+			// A memberwise copy is made first, with an arguments array of its own and no cached
+			// image, then CloneSpecifique replaces the clone's arguments with their clones.
 			Objet opToClone = (Objet) this.MemberwiseClone();
 			opToClone.arguments = (Objet[]) this.arguments.Clone();
+			opToClone.effacerImage();
 			opToClone.CloneSpecifique();
 			return opToClone;
 		}

@@ -102,6 +102,8 @@ namespace MyPocketCalc
 		{
 			base.CloneSpecifique ();
 			offsetXAffichagePile = 0;
+			// The copy draws its own result image; the original's is released with the original.
+			nbrResultat = null;
 		}
 		public virtual Bitmap getImageResultat(bool _redessiner)
 		{

@@ -42,6 +42,8 @@ namespace MyPocketCalc.Tests
 				Touches("OK"), f => Assert.False(LaPile.isNbEnCoursDeSaisie), Vaut(-12500),
 				Touches("OK"), f => Assert.Equal(2, LaPile.Count),
 				Touches("<<"), f => Assert.Single(LaPile),
+				// The dropped copy, once collected, leaves the image of the item it was copied from.
+				f => { GC.Collect(); GC.WaitForPendingFinalizers(); }, f => LaPile.getImage(false),
 				// The copy has arguments of its own.
 				Touches("+/-", "OK"), f => Assert.NotSame(((Operation)LaPile.ToArray()[1]).getArg(1), Sommet.getArg(1)));
 		}
