@@ -312,8 +312,8 @@ namespace MyPocketCalc
 		{
 			int marginleft = (int) (this.ClientSize.Width*0.05);
 			int dix = marginleft*2;
-			int quatrevingt = marginleft*8;
-			int cent = marginleft*10;
+			int quarante = marginleft*8;
+			int cinquante = marginleft*10;
 			int marginTop = (int) (this.ClientSize.Height*0.05);
 			int h = (int) (this.ClientSize.Height*0.08);
 			int minh = marginTop*2;
@@ -321,27 +321,27 @@ namespace MyPocketCalc
 			this.tabControl.Size = new Size(Screen.PrimaryScreen.Bounds.Width,Screen.PrimaryScreen.Bounds.Height-Parametres.hauteurBarreMenu);
 			
 			// page number settings
-			this.labelNbFmt.Bounds = new Rectangle(0,0,cent,h);
-			this.rbFmtEng.Bounds = new Rectangle(quatrevingt,h,cent,h);
-			this.rbFmtFix.Bounds = new Rectangle(quatrevingt,h*2,cent,h);
-			this.rbFmtStd.Bounds = new Rectangle(quatrevingt,h*3,cent,h);
-			this.rbFmtSci.Bounds = new Rectangle(quatrevingt,h*4,cent,h);
+			this.labelNbFmt.Bounds = new Rectangle(0,0,cinquante,h);
+			this.rbFmtEng.Bounds = new Rectangle(quarante,h,cinquante,h);
+			this.rbFmtFix.Bounds = new Rectangle(quarante,h*2,cinquante,h);
+			this.rbFmtStd.Bounds = new Rectangle(quarante,h*3,cinquante,h);
+			this.rbFmtSci.Bounds = new Rectangle(quarante,h*4,cinquante,h);
 			
 			this.labelDecimalPlaces.Bounds = new Rectangle(0,(int)(h*5.5),dix*4,h);
 			this.labelNbDec.Bounds = new Rectangle(dix*4,(int)(h*5.5),dix+dix,h);
 			this.trackBarDecimalPlaces.Bounds = new Rectangle(dix,(int)(h*6.5),dix*8,minh+marginTop);
 
-			this.labelPreview.Bounds = new Rectangle(0,minh*7,cent,h);
-			this.apercuNbFmt.Bounds = new Rectangle(marginleft,minh*8,cent+quatrevingt,minh+marginTop);	
+			this.labelPreview.Bounds = new Rectangle(0,minh*7,cinquante,h);
+			this.apercuNbFmt.Bounds = new Rectangle(marginleft,minh*8,cinquante+quarante,minh+marginTop);	
 
 			// page stack settings	
-			this.labelFontSize.Bounds = new Rectangle(0,0,cent,h);
+			this.labelFontSize.Bounds = new Rectangle(0,0,cinquante,h);
 			this.numFontSize.Bounds = new Rectangle(marginleft,h,dix*3,h);
 
-			this.labelPcWinHeight.Bounds = new Rectangle(0,h*3,cent,h);
+			this.labelPcWinHeight.Bounds = new Rectangle(0,h*3,cinquante,h);
 			this.numWinHeight.Bounds = new Rectangle(marginleft,h*4,dix*3,h);
 
-			this.labelSkinFile.Bounds = new Rectangle(0,h*5,cent,h);
+			this.labelSkinFile.Bounds = new Rectangle(0,h*5,cinquante,h);
 			this.comboSkinList.Bounds = new Rectangle(marginleft,h*6,dix*9,h);
 		}
 

@@ -108,9 +108,9 @@ namespace MyPocketCalc{
 				try
 				{
 					// construction de la classe à partir de son nom
-					Type maTypeOpSpecial = Type.GetType("MyPocketCalc." + nomClasse,true);
+					Type typeOperation = Type.GetType("MyPocketCalc." + nomClasse,true);
 					Type[] signature = new Type[0];
-					ConstructorInfo c = maTypeOpSpecial.GetConstructor(signature);
+					ConstructorInfo c = typeOperation.GetConstructor(signature);
 					opCourant =(Objet) c.Invoke(null);
 				}
 				catch
@@ -298,9 +298,9 @@ namespace MyPocketCalc{
 				Operation op = (Operation)pile.Pop();
 				
 				// /!\ Impossible d'enregistrer une variable qui contient sa propre référence
-				ArrayList l1 = new ArrayList();
-				op.getNomVariablesSousJacentes(l1);
-				if(l1.Contains(_nomVariable))
+				ArrayList nomsVariables = new ArrayList();
+				op.getNomVariablesSousJacentes(nomsVariables);
+				if(nomsVariables.Contains(_nomVariable))
 				{
 					pile.Push(op);
 					Erreur.afficherErreur(Erreur.ERR.Circular_variable_definition);

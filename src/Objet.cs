@@ -91,12 +91,12 @@ namespace MyPocketCalc
 		// reconstruction d'un objet à partir d'un élément XML
 		public static Operation readFromXML(XmlTextReader xReader) {
 			string typeOp = xReader.Name;			// obtenir le type de la balise
-			Hashtable myHashtable = null;
+			Hashtable attributs = null;
 			
 			if (xReader.HasAttributes) {			// récupérer les attributs de la balise
-				myHashtable = new Hashtable();
+				attributs = new Hashtable();
 				while (xReader.MoveToNextAttribute()) {
-					myHashtable.Add(xReader.Name, xReader.Value);// stocker les attributs dans un tableau associatif
+					attributs.Add(xReader.Name, xReader.Value);// stocker les attributs dans un tableau associatif
 				}
 			}
 			// Going back from the last attribute to the element is needed so that IsEmptyElement
@@ -111,17 +111,17 @@ namespace MyPocketCalc
 					case "NbrResultat" :
 						// Empty elements must carry their attributes, since the table stays null
 						// when there are none.
-						return new Nbr(System.Xml.XmlConvert.ToDouble((String)myHashtable["v"]));
+						return new Nbr(System.Xml.XmlConvert.ToDouble((String)attributs["v"]));
 
 					// cas des Constantes
 					case "Constante" :
-						return Machine.getConstante((string)myHashtable["n"]);
+						return Machine.getConstante((string)attributs["n"]);
 
 					// cas des Variables
 					case "Variable" :
 						// An unknown name yields a new Variable holding NaN rather than failing.
-						if (Machine.variables.ContainsKey(myHashtable["n"])) return Machine.getVariable((string)myHashtable["n"]);
-						return new Variable(new Nbr(Double.NaN), (string)myHashtable["n"]);
+						if (Machine.variables.ContainsKey(attributs["n"])) return Machine.getVariable((string)attributs["n"]);
+						return new Variable(new Nbr(Double.NaN), (string)attributs["n"]);
 
 					// cas des Operations sans argument (rand)
 					default :

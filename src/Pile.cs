@@ -218,7 +218,7 @@ namespace MyPocketCalc
 			
 			int n=0;
 			bool aucunObjetSousStylet=true;				
-			bool petitObjet = false;
+			bool surDeuxLignes = false;
 
 			g.Clear(Parametres.stackBackColor);
 			// When a full redraw is asked, every item is visited even off screen so all images are
@@ -238,11 +238,11 @@ namespace MyPocketCalc
 				//si le r√©sultat et l'op√©ration sont trop grands on les fait s√Éparer en deux lignes
 				if((this.largeur - (bitmapResult.Width + bitmapOp.Width)) > 20) {
 					ordonneeObjet = ordonneeObjet - (bitmapOp.Height - bitmapResult.Height) - 2;
-					petitObjet=false;
+					surDeuxLignes=false;
 				}
 				else {
 					ordonneeObjet = ordonneeObjet - bitmapOp.Height - 2;
-					petitObjet=true;
+					surDeuxLignes=true;
 				}
 
 				// Dans le cas ou l'on selectionne un element 
@@ -256,7 +256,7 @@ namespace MyPocketCalc
 					aucunObjetSousStylet=false;
 					// Only the first item under the pen, and only when it is too wide, scrolls
 					// sideways; the offset stays between 1 and width minus image minus 10.
-					if(petitObjet && bitmapOp.Width > this.largeur-15) {
+					if(surDeuxLignes && bitmapOp.Width > this.largeur-15) {
 						o.offsetXAffichagePile=(short)Math.Min(o.offsetXAffichagePile+_deltaXObjetADeplacer, 1);
 						o.offsetXAffichagePile=(short)Math.Max(o.offsetXAffichagePile,this.largeur - bitmapOp.Width - 10);
 					}
