@@ -41,8 +41,7 @@ namespace MyPocketCalc
 
             // The angle is reduced to one turn before Math.Sin; the % operator keeps the sign, so
             // -370° gives -10°.
-            double value = convertirEnRadians(getArg(0).getResultat()) % (2 * Math.PI);
-            return Math.Sin(value);
+            return Math.Sin(convertirEnRadians(getArg(0).getResultat()) % (2 * Math.PI));
         }
     }
     /// <summary>
@@ -65,9 +64,8 @@ namespace MyPocketCalc
         protected override double calculer()
         {
 
-            double value = convertirEnRadians(getArg(0).getResultat()) % (2 * Math.PI);
             // Near odd multiples of π/2, rounding gives a very large finite value, not infinity.
-            return Math.Tan(value);
+            return Math.Tan(convertirEnRadians(getArg(0).getResultat()) % (2 * Math.PI));
         }
     }
 }

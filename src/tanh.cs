@@ -10,8 +10,7 @@ namespace MyPocketCalc
         public tanh() :base(){}
         protected override double calculer()
         {
-            double value = getArg(0).getResultat();
-            return Math.Tanh(value);
+            return Math.Tanh(getArg(0).getResultat());
         }
     }
     /// <summary>
